@@ -58,7 +58,7 @@ public class Handrail : MonoBehaviour
             {
                 grab = false;
                 player.GetComponent<Rigidbody>().isKinematic = false;
-                anim.SetBool("free", false);
+                anim.SetBool("free", true);
                 anim.SetFloat("Direction", 1);
             }
 
