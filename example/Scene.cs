@@ -2,9 +2,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
-/// <summary>
-/// The host's scene, built in code: every script joined through its public fields, as the engine would load it.
-/// </summary>
+// The host's scene, built in code: every script joined through its public fields, as the engine would load it.
 public class Scene
 {
     public static Scene current;
@@ -21,14 +19,14 @@ public class Scene
 
     public static void Build() => current = new Scene();
 
-    static GameObject Make(string name, float x, float y, float z)
+    static GameObject Make(string name, float x = 0, float y = 0, float z = 0)
     {
         var o = new GameObject(name);
         o.transform.position = new Vector3(x, y, z);
         return o;
     }
 
-    static Animator Animated(string name) => Make(name, 0, 0, 0).AddComponent<Animator>();
+    static Animator Animated(string name) => Make(name).AddComponent<Animator>();
 
     Scene()
     {
@@ -66,12 +64,12 @@ public class Scene
         track.pointA = Make("track A", -20, 0, 30).transform;
         track.pointB = Make("track B", 20, 0, 30).transform;
         track.trackAround = Make("track point", 0, 0, 30).transform;
-        track.center = Make("center", 0, 0, 0).transform;
+        track.center = Make("center").transform;
         track.fixedCamera = Make("fixed camera", 0, 2, -8).transform;
         track.target = track.face = player.transform;
         track.player = trail;
 
-        var airlock = Make("airlock", 0, 0, 0);
+        var airlock = Make("airlock");
         var inside = airlock.AddComponent<Inside>();
         var zone = airlock.AddComponent<Collider>();
         zone.isTrigger = true;
@@ -88,27 +86,27 @@ public class Scene
         var places = new[] { new Vector3(0, 0, 14), new Vector3(5, 0, 16), new Vector3(-5, 0, 16), new Vector3(0, 5, 18) };
         for (int a = 0; a < 4; a++)
         {
-            var spot = spots[a] = Make("spot " + a, 0, 0, 0).AddComponent<PopUp>();
-            spot.transform.position = places[a];
+            var at = places[a];
+            var spot = spots[a] = Make("spot " + a, at.x, at.y, at.z).AddComponent<PopUp>();
             spot.camera = camera;
             spot.playerHands = player;
-            spot.image = Make("prompt " + a, places[a].x, places[a].y + 1, places[a].z);
+            spot.image = Make("prompt " + a, at.x, at.y + 1, at.z);
             spot.bar = spot.image.AddComponent<Image>();
             spot.timeMax = 3;
-            spot.spark = Make("spark " + a, places[a].x, places[a].y, places[a].z);
+            spot.spark = Make("spark " + a, at.x, at.y, at.z);
             spot.source = spot.gameObject.AddComponent<AudioSource>();
             spot.clip = new AudioClip("fix");
         }
 
-        oxygen = Make("oxygen", 0, 0, 0).AddComponent<Oxygen>();
+        oxygen = Make("oxygen").AddComponent<Oxygen>();
         oxygen.max = 60;
-        oxygen.lightBar = Make("oxygen bar", 0, 0, 0).transform;
+        oxygen.lightBar = Make("oxygen bar").transform;
         oxygen.bar = oxygen.lightBar.gameObject.AddComponent<Renderer>();
         oxygen.A = new Color(0, 1, 1);
         oxygen.B = new Color(1, 0, 0);
         oxygen.anim = Animated("breathing");
-        oxygen.light1 = Make("light 1", 0, 0, 0).AddComponent<Light>();
-        oxygen.light2 = Make("light 2", 0, 0, 0).AddComponent<Light>();
+        oxygen.light1 = Make("light 1").AddComponent<Light>();
+        oxygen.light2 = Make("light 2").AddComponent<Light>();
         oxygen.deadPanel = Animated("dead panel");
 
         var railObject = Make("handrail", 10, 0, 3);
@@ -128,7 +126,7 @@ public class Scene
         line = hull.AddComponent<Line>();
         line.line = hull.AddComponent<LineRenderer>();
         line.line.positionCount = 11;
-        line.ropePrefab = Make("rope link", 0, 0, 0);
+        line.ropePrefab = Make("rope link");
         line.ropePrefab.AddComponent<Rigidbody>();
         line.ropePrefab.AddComponent<ConfigurableJoint>();
         line.ropePrefab.SetActive(false);
@@ -136,8 +134,8 @@ public class Scene
         line.player = player;
 
         // Made last, so that its end state is the gate's last word in a frame.
-        var game = Make("game", 0, 0, 0).AddComponent<Game>();
-        game.tittle = title = Make("title", 0, 0, 0);
+        var game = Make("game").AddComponent<Game>();
+        game.tittle = title = Make("title");
         game.credits = credits = Animated("credits");
         game.fixe = fixe = Animated("fixes counter");
         game.endAnim = endAnim = Animated("end");
@@ -145,9 +143,7 @@ public class Scene
         game.inside = inside;
     }
 
-    /// <summary>
-    /// One line of what the screen shows, with the sounds played since the last line.
-    /// </summary>
+    // One line of what the screen shows, with the sounds played since the last line.
     public string Status()
     {
         var sources = FrameLoop.objects.Select(o => o.GetComponent<AudioSource>()).Where(s => s != null).ToList();

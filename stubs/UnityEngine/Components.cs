@@ -5,9 +5,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    /// <summary>
-    /// Moves by the forces of each step, slowed by drag; no rotation.
-    /// </summary>
+    // Moves by the forces of each step, slowed by drag; no rotation.
     public class Rigidbody : Component
     {
         public float mass = 1;
@@ -30,18 +28,14 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>
-    /// A sphere around the object's position.
-    /// </summary>
+    // A sphere around the object's position.
     public class Collider : Component
     {
         public float radius = 0.5f;
         public bool isTrigger;
     }
 
-    /// <summary>
-    /// Keeps its connected body; the joint is not solved.
-    /// </summary>
+    // Keeps its connected body; the joint is not solved.
     public class ConfigurableJoint : Component
     {
         public Rigidbody connectedBody;
@@ -110,9 +104,7 @@ namespace UnityEngine
 
         public EmissionModule emission => new EmissionModule { system = this };
 
-        /// <summary>
-        /// A copy that writes through to its system.
-        /// </summary>
+        // A copy that writes through to its system.
         public struct EmissionModule
         {
             internal ParticleSystem system;

@@ -10,9 +10,7 @@ namespace UnityEngine
     {
         public string name;
 
-        /// <summary>
-        /// A copy of the object in the scene, with copies of its components pointing at the copy.
-        /// </summary>
+        // A copy of the object in the scene, with copies of its components pointing at the copy.
         public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
         {
             var copy = new GameObject(original.name) { activeSelf = original.activeSelf };
@@ -48,12 +46,9 @@ namespace UnityEngine
         {
             var c = new T { gameObject = this };
             // Public lists start empty, as the engine's serializer leaves them.
-            foreach (var f in typeof(T).GetFields().Where(f => f.FieldType.IsGenericType && f.GetValue(c) == null))
+            foreach (var f in typeof(T).GetFields().Where(f => f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>) && f.GetValue(c) == null))
             {
-                if (f.FieldType.GetGenericTypeDefinition() == typeof(List<>))
-                {
-                    f.SetValue(c, Activator.CreateInstance(f.FieldType));
-                }
+                f.SetValue(c, Activator.CreateInstance(f.FieldType));
             }
             components.Add(c);
             return c;
@@ -119,9 +114,7 @@ namespace UnityEngine
         public static void Log(object message) => Console.Error.WriteLine(message);
     }
 
-    /// <summary>
-    /// The engine's own part: builds the scene the host registers and runs it in frames of 0.02 s.
-    /// </summary>
+    // The engine's own part: builds the scene the host registers and runs it in frames of 0.02 s.
     public static class FrameLoop
     {
         public const float step = 0.02f;
@@ -130,9 +123,7 @@ namespace UnityEngine
         static Action build;
         static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
-        /// <summary>
-        /// Starts the game: the clock at 0, no keys held, the scene built.
-        /// </summary>
+        // Starts the game: the clock at 0, no keys held, the scene built.
         public static void Start(Action scene)
         {
             build = scene;
@@ -183,9 +174,7 @@ namespace UnityEngine
         static void Send(Component c, string message, params object[] args) =>
             c.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(c, args);
 
-        /// <summary>
-        /// Tells a trigger's behaviours when another collider begins or stops overlapping it.
-        /// </summary>
+        // Tells a trigger's behaviours when another collider begins or stops overlapping it.
         static void Triggers(List<Collider> colliders)
         {
             var now = new HashSet<(Collider, Collider)>();

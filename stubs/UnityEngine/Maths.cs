@@ -27,9 +27,7 @@ namespace UnityEngine
         public override string ToString() => $"({x:0.00}, {y:0.00}, {z:0.00})";
     }
 
-    /// <summary>
-    /// Rotation is not modelled; a Transform's forward holds its facing.
-    /// </summary>
+    // Rotation is not modelled; a Transform's forward holds its facing.
     public struct Quaternion
     {
         public static Quaternion identity => new Quaternion();
