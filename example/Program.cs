@@ -15,7 +15,7 @@ while ((line = Console.ReadLine()) != null)
         Console.WriteLine($"not a number of seconds: '{words.FirstOrDefault()}'");
         continue;
     }
-    var unknown = words.Skip(1).Where(w => char.IsDigit(w[0]) || !Enum.TryParse(w, true, out KeyCode _)).ToList();
+    var unknown = words.Skip(1).Where(w => !char.IsLetter(w[0]) || !Enum.TryParse(w, true, out KeyCode _)).ToList();
     if (unknown.Count > 0)
     {
         Console.WriteLine($"unknown key: {string.Join(" ", unknown)}");
