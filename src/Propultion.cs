@@ -19,8 +19,10 @@ public class Propultion : MonoBehaviour
         if(Input.GetKey(input) && !Oxygen.dead && !Game.pause)
         {
             bag.AddForceAtPosition(transform.forward * force, transform.position);
-            // Play is restarted on every step the key is held.
-            source.Play();
+            if(!source.isPlaying)
+            {
+                source.Play();
+            }
             for (int a = 0; a < particle.Length; a++)
             {
                 var e = particle[a].emission;

@@ -40,7 +40,7 @@ public class JobTests
         var thruster = s.thrusters[0];
         Run(1, thruster.input);
         Assert.True(s.player.transform.position.z > -1.5f);
-        Assert.Contains("thrust", thruster.source.played);
+        Assert.Equal(new[] { "thrust" }, thruster.source.played);
         Assert.True(thruster.particle[0].isEmitting);
         Run(0.02f);
         Assert.False(thruster.particle[0].isEmitting);

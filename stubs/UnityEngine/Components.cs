@@ -54,6 +54,8 @@ namespace UnityEngine
 
     public class AudioClip : Object
     {
+        public float length = 1;
+
         public AudioClip(string name) => this.name = name;
     }
 
@@ -63,7 +65,15 @@ namespace UnityEngine
         public float volume = 1;
         public List<string> played = new List<string>();
 
-        public void Play() => played.Add(clip.name);
+        float end;
+
+        public bool isPlaying => Time.time < end;
+
+        public void Play()
+        {
+            played.Add(clip.name);
+            end = Time.time + clip.length;
+        }
         public void PlayOneShot(AudioClip clip) => played.Add(clip.name);
     }
 
